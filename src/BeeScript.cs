@@ -306,11 +306,11 @@ public class BeeScript : MonoBehaviour {
 		int tempPollenAmount = -(int)(tempHoneyChange/pollenPrefab.GetComponent<PollenScript>().pollenValue);
 		print(tempPollenAmount);
 		for(int i=0; i<tempPollenAmount;i++){
+		pollenForce = Random.Range(minPollenForce, maxPollenForce);
+		pollenEjectionAngle = Random.Range(0, Mathf.PI*2);
 		Vector3 relativePos = new Vector3(Mathf.Cos(pollenEjectionAngle)*pollenForce,0,Mathf.Sin(pollenEjectionAngle)*pollenForce);
 		Vector3 playerToPollen = relativePos*pollenSpawnThisFarAwayFromPlayer;
-		pollenForce = Random.Range(minPollenForce, maxPollenForce);
 		GameObject tempPollen = Instantiate(pollenPrefab, transform.position+playerToPollen, Quaternion.identity) as GameObject;
-		pollenEjectionAngle = Random.Range(0, Mathf.PI*2);
 		tempPollen.rigidbody.AddForce(relativePos, ForceMode.VelocityChange);
 		// Dropped pollen is not pulled toward bees.
 		tempPollen.GetComponent<PollenScript>().DontFollow();
