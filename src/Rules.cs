@@ -155,14 +155,6 @@ public class Rules : MonoBehaviour
                 flowersOnScreen++;
             }
 
-            // The seconds part is zero-padded below ten. Example: 65.4 seconds shows as 1:05.
-            if (Mathf.Floor(timeLeftClock % 60) >= 10)  //Presenterar nedräkningen
-            {
-                timerString = Mathf.Floor(timeLeftClock / 60) + ":" + Mathf.Floor(timeLeftClock % 60);
-            }
-            else
-                timerString = Mathf.Floor(timeLeftClock / 60) + ":0" + Mathf.Floor(timeLeftClock % 60);
-
             // The clip check makes the switch happen once, and it replaces both the normal and the
             // intense track.
             if(timeLeftClock <= 10 && musicSource.clip != lastTenSecondsMusic)          //sätter bakgrunds musik beroende på hur långt ifrån spelets slut
@@ -179,6 +171,15 @@ public class Rules : MonoBehaviour
                 Winner(EndGame());                        //Anger en vinnare, eller oavgjort
                 timeLeftClock = 0;
             }
+
+            // Formatted after the time-out sets the clock to 0, so the last frame shows 0:00.
+            // The seconds part is zero-padded below ten. Example: 65.4 seconds shows as 1:05.
+            if (Mathf.Floor(timeLeftClock % 60) >= 10)  //Presenterar nedräkningen
+            {
+                timerString = Mathf.Floor(timeLeftClock / 60) + ":" + Mathf.Floor(timeLeftClock % 60);
+            }
+            else
+                timerString = Mathf.Floor(timeLeftClock / 60) + ":0" + Mathf.Floor(timeLeftClock % 60);
 
             timerText.guiText.text = timerString;
         }
