@@ -220,9 +220,9 @@ public class Rules : MonoBehaviour
         {
             for(int i = 0; i < playerScores.Length; i++)
             {
-                // A hive that beats some other hive and is at least the current best takes the
-                // lead and clears any tie. A later equal pair can set the tie flag again.
-                if (playerScores[j] > playerScores[i] && playerScores[j] >= playerScores[bestHive])
+                // A hive that beats some other hive and beats the current best takes the lead
+                // and clears any tie; one that only equals the best sets the tie flag below.
+                if (playerScores[j] > playerScores[i] && playerScores[j] > playerScores[bestHive])
                 {
                     bestHive = j;
                     tie = false;
