@@ -197,14 +197,14 @@ namespace UnityEngine {
 		static void Physics() {
 			float dt = Time.deltaTime;
 			List<Collider> colliders = Scene.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
-			foreach (GameObject body in Scene.ToList()) {
+			foreach (GameObject body in Scene) {
 				Rigidbody rigidbody = body.rigidbody;
 				if (rigidbody == null) {
 					continue;
 				}
 				Collider own = body.collider;
 				// A body resting on a fixed solid collider, such as the ground, does not fall.
-				if (rigidbody.useGravity && !colliders.Any(c => own != null && c != own && !c.isTrigger && c.rigidbody == null && Overlap(own, c))) {
+				if (rigidbody.useGravity && !(own != null && colliders.Any(c => c != own && !c.isTrigger && c.rigidbody == null && Overlap(own, c)))) {
 					rigidbody.velocity.y -= 9.81f * dt;
 				}
 				rigidbody.velocity = rigidbody.velocity * Math.Max(0, 1 - rigidbody.drag * dt);
