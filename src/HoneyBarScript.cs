@@ -114,10 +114,13 @@ public class HoneyBarScript : MonoBehaviour {
 	overChunks[Mathf.FloorToInt(honeyLastFrame)].guiTexture.texture = lit; 
 	audio.Play();
 	}
-	// Dropping a whole unit empties the chunk above the new level.
-	if(currentHoney<=honeyLastFrame-1){
-	barTarget[Mathf.CeilToInt(currentHoney)] = rectZero.height;
-	overChunks[Mathf.CeilToInt(currentHoney)].guiTexture.texture=unlit; 
+	// Dropping below a whole unit empties the chunk above the new level and unlights the chunk
+	// the new level only partly fills.
+	if(currentHoney<Mathf.Floor(honeyLastFrame)){
+	if(honeyLastFrame<totalChunks){
+	barTarget[Mathf.FloorToInt(honeyLastFrame)] = rectZero.height;
+	}
+	overChunks[Mathf.FloorToInt(currentHoney)].guiTexture.texture=unlit; 
 	}
 	
 	

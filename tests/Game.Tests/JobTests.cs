@@ -136,6 +136,11 @@ public class JobTests
 		Play.For(1);
 		Assert.Equal("unlit", bar.overChunks[2].guiTexture.texture.name);
 		Assert.Equal(0, MathF.Round(bar.chunks[2].guiTexture.pixelInset.height));
+		bar.ChangeHoney(0.25f);
+		bar.ChangeHoney(-0.5f);
+		Play.For(1);
+		Assert.Equal(new[] { "lit", "unlit", "unlit", "unlit", "unlit" }, bar.overChunks.Select(c => c.guiTexture.texture.name));
+		Assert.Equal(new[] { 32f, 24f, 0f, 0f, 0f }, bar.chunks.Select(c => MathF.Round(c.guiTexture.pixelInset.height)));
 	}
 
 	[Fact]
