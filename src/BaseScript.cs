@@ -39,7 +39,7 @@ public class BaseScript : MonoBehaviour {
 	if(startUpGrowClock>=startUpGrowTime){
 		// Target scale grows linearly with the honey fraction; for example 5 of 10 honey with
 		// maxSize 2 and minSize 0.1 gives 0.5/2+0.1 = 0.35.
-		scalerTarget = (float)amountOfHoney/(float)winAmount / maxSize + minSize;
+		scalerTarget = (float)amountOfHoney/winAmount / maxSize + minSize;
 		// Per-frame easing by a fixed fraction, so the approach speed depends on the frame rate;
 		// scaleSpeed should stay in (0,1] or the scale overshoots.
 		scaler+=(scalerTarget-scaler)*scaleSpeed;

@@ -140,7 +140,7 @@ public class Rules : MonoBehaviour
                 // even spread over the disc would.
                 distanceFromCentreToSpawnAt = UnityEngine.Random.Range(0, distanceFromCentreMax);
 
-                angleToSpawnFlowerAt = UnityEngine.Random.Range(0, (float)Mathf.PI * 2);
+                angleToSpawnFlowerAt = UnityEngine.Random.Range(0, Mathf.PI * 2);
 
                 whereToSpawnFlower.x = Mathf.Cos(angleToSpawnFlowerAt) * distanceFromCentreToSpawnAt;
                 whereToSpawnFlower.z = Mathf.Sin(angleToSpawnFlowerAt) * distanceFromCentreToSpawnAt;
