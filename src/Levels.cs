@@ -18,16 +18,16 @@ public static class Levels
 	static void Menu()
 	{
 		MenuScript menu = new GameObject("Menu").AddComponent<MenuScript>();
-		menu.waiters = new GUITexture[3];
-		menu.readyTextures = new Texture[3];
-		for (int i = 0; i < 3; i++)
+		menu.waiters = new GUITexture[players.Length];
+		menu.readyTextures = new Texture[players.Length];
+		for (int i = 0; i < players.Length; i++)
 		{
 			menu.waiters[i] = new GameObject("Waiter " + players[i]).AddComponent<GUITexture>();
 			menu.waiters[i].texture = new Texture(players[i] + " waiting");
 			menu.readyTextures[i] = new Texture(players[i] + " ready");
 		}
-		menu.startStrings = Names("_Start", 3);
-		menu.readyOrNot = new bool[3];
+		menu.startStrings = Names("_Start", players.Length);
+		menu.readyOrNot = new bool[players.Length];
 		menu.start2PTime = 3;
 	}
 
