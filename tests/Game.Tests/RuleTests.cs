@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on, at their edges.
+// The rules the game rests on, at their edges.
 public class RuleTests
 {
 	[Fact]

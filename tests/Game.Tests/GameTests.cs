@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the design, each through the start's levels, the input and the frame loop.
-public class JobTests
+// One test for each part of the game, each through the start's levels, the input and the frame loop.
+public class GameTests
 {
 	[Fact]
 	public void MenuStartsThreePlayersAtOnceAndTwoAfterTheWait()
